@@ -438,7 +438,6 @@ namespace Miletra
             if (string.IsNullOrEmpty(ConsumerToken) == false)
             {
                 NameValueCollection requestHeaders = new NameValueCollection();
-                requestHeaders.Add("Consumer-Token", this.ConsumerToken);
                 requestHeaders.Add("Action", action);
                 responseText = makeRequest("post", "/signout/post.ashx", requestHeaders, string.Empty, false);
             }

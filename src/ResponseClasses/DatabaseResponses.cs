@@ -22,19 +22,6 @@ namespace Miletra.ResponseClasses
         public int Count { get; private set; }
     }
     [DataContract]
-    public class SecurityPrincipal
-    {
-        [DataMember(Name = "typecode")]
-        public SecurityPrincipalType Type { get; private set; }
-
-        [DataMember(Name = "oid")]
-        public int ID { get; private set; }
-
-        [DataMember(Name = "name")]
-        public string Name { get; private set; }
-    }
-
-    [DataContract]
     public class GetDbListResponse
     {
         [DataMember(Name = "summary")]
