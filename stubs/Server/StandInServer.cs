@@ -286,18 +286,17 @@ namespace Stubs.Server
         /// </summary>
         private static List<JsonObject> ParseAttributes(JsonObject entity, string type, string body)
         {
-            XElement root;
+            XElement root = null;
             try
             {
                 root = XElement.Parse(body);
             }
             catch (XmlException)
             {
-                throw new Failure(400, $"The body is not the XML of a {type}.");
             }
-            if (root.Name != type || root.Element("extended_attributes") == null)
+            if (root?.Name != type || root.Element("extended_attributes") == null)
             {
-                throw new Failure(400, $"The body is not the XML of a {type}.");
+                throw new Failure(400, $"The body is not the XML of an item of type {type}.");
             }
             List<JsonObject> attributes = new List<JsonObject>();
             foreach (XElement attribute in root.Element("extended_attributes").Elements("attribute"))
