@@ -104,7 +104,7 @@ namespace Miletra
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(fixUri(uri));
             HttpWebResponse response = sendRequest(request, requestType, requestHeaders, bodyData, bodyDataIsFileName);
             string fileName = response.Headers.Get("Content-Disposition").Split(new String[] { "filename=" }, StringSplitOptions.None)[1];
-            string fileNameWithoutExtesion = Path.GetFileNameWithoutExtension(fileName);
+            string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
             string extension = Path.GetExtension(fileName);
             string folderPath = Path.GetTempPath();
             string filePath = Path.Combine(folderPath, fileName);
@@ -112,7 +112,7 @@ namespace Miletra
             while (File.Exists(filePath))
             {
                 i++;
-                filePath = Path.Combine(folderPath, fileNameWithoutExtesion + " " + i.ToString() + extension);
+                filePath = Path.Combine(folderPath, fileNameWithoutExtension + " " + i.ToString() + extension);
             }
 
             byte[] buffer = new byte[4096];
@@ -236,15 +236,15 @@ namespace Miletra
             {
                 if (webEx.Response != null)
                 {
-                    string ex = string.Empty;
+                    string errorText = string.Empty;
                     using (HttpWebResponse errorResponse = webEx.Response as HttpWebResponse)
                     {
                         StreamReader reader = new StreamReader(errorResponse.GetResponseStream());
                         int code = (int)errorResponse.StatusCode;
-                        ex = reader.ReadToEnd();
+                        errorText = reader.ReadToEnd();
                         reader.Close();
                         errorResponse.Close();
-                        throw new MiletraException(ex, code);
+                        throw new MiletraException(errorText, code);
                     }
                 }
                 else

@@ -2,7 +2,7 @@ using System;
 
 namespace Miletra.ResponseClasses
 {
-    #region ddt
+    #region Attribute types
     /// <summary>
     /// The constants are private and nothing reads them, so the class only records the attribute
     /// type names as text.
@@ -32,7 +32,7 @@ namespace Miletra.ResponseClasses
     }
     #endregion
 
-    #region ddc
+    #region Attribute base types
 
     /// <summary>
     /// Base value type names, also private. CustomAttribute keeps its base type as a raw string,
