@@ -122,7 +122,7 @@ namespace Miletra
                 Stream responseStream = response.GetResponseStream();
                 do
                 {
-                    bytesRead = responseStream.Read(buffer, 0, 4096);
+                    bytesRead = responseStream.Read(buffer, 0, buffer.Length);
                     if (bytesRead > 0)
                     {
                         fileStream.Write(buffer, 0, bytesRead);
@@ -204,8 +204,7 @@ namespace Miletra
                     {
                         using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
                         {
-                            String theData = bodyData;
-                            writer.Write(theData);
+                            writer.Write(bodyData);
                             writer.Flush();
                         };
                     }
